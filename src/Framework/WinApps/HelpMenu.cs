@@ -90,8 +90,17 @@ namespace GALTAVO.Framework.WinApps {
 			UpdateAsyncCheck.BeginInvoke(UpdateAsyncCallback, UpdateAsyncCheck);
 		}
 
-		public void LaunchHelpPage() { Process.Start(_ProductUrl + "Help/"); }
-		public void LaunchProductPage() { Process.Start(_ProductUrl); }
+		public void LaunchHelpPage() { LaunchUrl(_ProductUrl + "Help/"); }
+		public void LaunchProductPage() { LaunchUrl(_ProductUrl); }
+
+		/// <summary>
+		/// Opens the URL in the user's browser. Mono 6.8 on Linux can't shell-execute a URL
+		/// (Process.Start throws Win32Exception), so there it is handed to xdg-open.
+		/// </summary>
+		public static void LaunchUrl(string sUrl) {
+			if (Environment.OSVersion.Platform.Equals(PlatformID.Unix)) { Process.Start("xdg-open", sUrl); }
+			else { Process.Start(sUrl); }
+		}
 
 		public void DisplayAbout() {
 			string sTitle = "About " + _AssemblyInfo.ProductName;
@@ -154,7 +163,7 @@ namespace GALTAVO.Framework.WinApps {
 
 				DialogResult oDlgResult = MessageBox.Show(_OwnerForm, oMessage.ToString(), sTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			
-				if (oDlgResult.Equals(DialogResult.Yes)) { Process.Start(_ProductUrl); }
+				if (oDlgResult.Equals(DialogResult.Yes)) { LaunchUrl(_ProductUrl); }
 
 				SetUpdateMenuItemState(true);
 			}

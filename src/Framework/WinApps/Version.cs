@@ -36,9 +36,8 @@ namespace GALTAVO.Framework.WinApps {
 
 			string[] sVersionNumbers = _String.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
 			
-			// A string with more than four dot-separated parts makes this index go past the array
-			// and throw.
-			for (int iIndex = 0; iIndex < sVersionNumbers.Length; iIndex++) {
+			// Parts past the fourth are not read.
+			for (int iIndex = 0; iIndex < Math.Min(sVersionNumbers.Length, 4); iIndex++) {
 				_Number[iIndex] = (int.TryParse(sVersionNumbers[iIndex], out _Number[iIndex]) ? _Number[iIndex] : 0);
 			}
 		}
@@ -49,11 +48,7 @@ namespace GALTAVO.Framework.WinApps {
 
 		public int CompareTo(Version oVersion) { return Compare(this, oVersion); }
 		public override bool Equals(object oObject) { return oObject is Version ? Equals((Version)oObject) : base.Equals(oObject); }
-		/// <summary>
-		/// The hash is by reference, so versions that are Equal can still hash differently. Do not
-		/// use this type as a dictionary key.
-		/// </summary>
-		public override int GetHashCode() { return base.GetHashCode(); }
+		public override int GetHashCode() { return ((_Number[0] * 397 ^ _Number[1]) * 397 ^ _Number[2]) * 397 ^ _Number[3]; }
 
 		public static bool operator <(Version oVersion_1, Version oVersion_2) { return Compare(oVersion_1, oVersion_2) < 0; }
 		public static bool operator <=(Version oVersion_1, Version oVersion_2) { return Compare(oVersion_1, oVersion_2) <= 0; }

@@ -17,7 +17,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using GALTAVO.Framework.WinApps;
 using GALTAVO.Applications.Desktop.StockStalker.Properties;
-using GALTAVO.Resources.Equity;
 
 // Application Class :
 namespace GALTAVO.WinApps.StockStalker
@@ -837,7 +836,9 @@ namespace GALTAVO.WinApps.StockStalker
 			//-----------------------------------------------------------------------------
 			// Apply formatting values to the grid column :
 
-			DataGridViewColumn gColumn = _Grid.Columns[ sKey ];
+			// Mono's DataGridView makes no column for a DataColumn added after binding, so the
+			// bound column is made here when the grid has none.
+			DataGridViewColumn gColumn = _Grid.Columns[ sKey ] ?? _Grid.Columns[ _Grid.Columns.Add( new DataGridViewTextBoxColumn { Name = sKey, DataPropertyName = sKey } ) ];
 			gColumn.HeaderText = sDisplayName;
 			gColumn.Visible = bVisible;
 			gColumn.Tag = bShowDelta;
@@ -3126,7 +3127,7 @@ namespace GALTAVO.WinApps.StockStalker
 				return;
 			}
 			string sQuery = sSite + _Grid.CurrentRow.Cells["s"].Value.ToString();
-			Process.Start( sQuery );
+			HelpMenu.LaunchUrl( sQuery );
 		}
 		private void _SetPurchaseData()
 		{

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net.Sockets;
@@ -59,6 +60,27 @@ namespace GALTAVO.WinApps.StockStalker {
         internal void SetPaint(bool bAllowPaint) {
             _AllowPaint = bAllowPaint;
             if (_AllowPaint) { Refresh(); }
+        }
+
+        /// <summary>
+        /// Mono's DataGridView raises neither RowsAdded nor DataBindingComplete for rows that its
+        /// data source adds or deletes, and leaves no current row, where .NET does all three. Under
+        /// Mono they are done here, once the grid has taken the change.
+        /// </summary>
+        protected override void OnDataSourceChanged(EventArgs e) {
+            base.OnDataSourceChanged(e);
+
+            IBindingList oList = DataSource as IBindingList;
+            if (oList != null && Type.GetType("Mono.Runtime") != null) { oList.ListChanged += _OnListChanged; }
+        }
+
+        private void _OnListChanged(object oSource, ListChangedEventArgs e) {
+            bool bIsAdded = e.ListChangedType.Equals(ListChangedType.ItemAdded);
+            if (!bIsAdded && !e.ListChangedType.Equals(ListChangedType.ItemDeleted)) { return; }
+
+            if (CurrentCell == null && Rows.Count > 0) { CurrentCell = this[0, 0]; }
+            if (bIsAdded) { OnRowsAdded(new DataGridViewRowsAddedEventArgs(e.NewIndex, 1)); }
+            OnDataBindingComplete(new DataGridViewBindingCompleteEventArgs(e.ListChangedType));
         }
 
         protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e) {
