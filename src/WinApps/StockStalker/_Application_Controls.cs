@@ -17,6 +17,7 @@ namespace GALTAVO.WinApps.StockStalker {
         /// </summary>
         private _Application _Controller;
         private bool _AllowPaint;
+        private static readonly bool _IsMono = Type.GetType("Mono.Runtime") != null;
 
         private Color _RowOver;
         private Color _RowUnder;
@@ -63,24 +64,58 @@ namespace GALTAVO.WinApps.StockStalker {
         }
 
         /// <summary>
-        /// Mono's DataGridView raises neither RowsAdded nor DataBindingComplete for rows that its
-        /// data source adds or deletes, and leaves no current row, where .NET does all three. Under
-        /// Mono they are done here, once the grid has taken the change.
+        /// Mono's DataGridView raises neither RowsAdded for the rows it binds, nor DataBindingComplete
+        /// when its data source adds, deletes or resets rows, and leaves no current row, where .NET
+        /// does all three. Under Mono they are done here, once the grid has taken the change.
         /// </summary>
         protected override void OnDataSourceChanged(EventArgs e) {
             base.OnDataSourceChanged(e);
 
             IBindingList oList = DataSource as IBindingList;
-            if (oList != null && Type.GetType("Mono.Runtime") != null) { oList.ListChanged += _OnListChanged; }
+            if (oList != null && _IsMono) { oList.ListChanged += _OnListChanged; }
         }
 
         private void _OnListChanged(object oSource, ListChangedEventArgs e) {
-            bool bIsAdded = e.ListChangedType.Equals(ListChangedType.ItemAdded);
-            if (!bIsAdded && !e.ListChangedType.Equals(ListChangedType.ItemDeleted)) { return; }
+            ListChangedType eType = e.ListChangedType;
+            if (!eType.Equals(ListChangedType.ItemAdded) && !eType.Equals(ListChangedType.ItemDeleted) && !eType.Equals(ListChangedType.Reset)) { return; }
 
             if (CurrentCell == null && Rows.Count > 0) { CurrentCell = this[0, 0]; }
-            if (bIsAdded) { OnRowsAdded(new DataGridViewRowsAddedEventArgs(e.NewIndex, 1)); }
             OnDataBindingComplete(new DataGridViewBindingCompleteEventArgs(e.ListChangedType));
+        }
+
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e) {
+            // Mono appends or rebuilds bound rows unannounced and in any place, so every row is
+            // announced again.
+            for (int iRow = 0; _IsMono && iRow < Rows.Count; iRow++) { OnRowsAdded(new DataGridViewRowsAddedEventArgs(iRow, 1)); }
+            base.OnDataBindingComplete(e);
+        }
+
+        /// <summary>
+        /// Mono's DataGridView raises CellMouseDown for data cells only (and its handler can't take
+        /// a header cell), shows no row or header cell popup, and sorts on any button's header
+        /// click, where .NET raises it for header cells too, shows their popups and sorts on the
+        /// left button only. Under Mono these are done here.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e) {
+            base.OnMouseDown(e);
+
+            HitTestInfo oHit = HitTest(e.X, e.Y);
+            bool bIsHeader = oHit.Type.Equals(DataGridViewHitTestType.ColumnHeader) || oHit.Type.Equals(DataGridViewHitTestType.RowHeader) || oHit.Type.Equals(DataGridViewHitTestType.TopLeftHeader);
+            if (bIsHeader && _IsMono) { _Controller._OnRowClick(this, new DataGridViewCellMouseEventArgs(oHit.ColumnIndex, oHit.RowIndex, e.X, e.Y, e)); }
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e) {
+            base.OnMouseUp(e);
+
+            HitTestInfo oHit = HitTest(e.X, e.Y);
+            if (!e.Button.Equals(MouseButtons.Right) || !_IsMono) { return; }
+
+            ContextMenuStrip oPopup = oHit.RowIndex >= 0 ? Rows[oHit.RowIndex].ContextMenuStrip : oHit.ColumnIndex >= 0 ? Columns[oHit.ColumnIndex].HeaderCell.ContextMenuStrip : null;
+            if (oPopup != null) { oPopup.Show(this, e.Location); }
+        }
+
+        protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) {
+            if (e.Button.Equals(MouseButtons.Left) || !_IsMono) { base.OnColumnHeaderMouseClick(e); }
         }
 
         protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e) {
