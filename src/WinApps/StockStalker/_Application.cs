@@ -999,7 +999,7 @@ namespace GALTAVO.WinApps.StockStalker
 					{
 						if( ! _Symbols.Contains( sSymbol ) )
 						{
-							break;
+							continue;
 						}
 
 						// Creates the row if the stream reports a tracked symbol before its quote

@@ -65,8 +65,9 @@ namespace GALTAVO.WinApps.StockStalker {
 
         /// <summary>
         /// Mono's DataGridView raises neither RowsAdded for the rows it binds, nor DataBindingComplete
-        /// when its data source adds, deletes or resets rows, and leaves no current row, where .NET
-        /// does all three. Under Mono they are done here, once the grid has taken the change.
+        /// when its data source adds, deletes, moves or resets rows, and leaves no current row,
+        /// where .NET does all three. Under Mono they are done here, once the grid has taken the
+        /// change.
         /// </summary>
         protected override void OnDataSourceChanged(EventArgs e) {
             base.OnDataSourceChanged(e);
@@ -75,9 +76,24 @@ namespace GALTAVO.WinApps.StockStalker {
             if (oList != null && _IsMono) { oList.ListChanged += _OnListChanged; }
         }
 
+        /// <summary>
+        /// Mono's DataGridView does not sort while it has no rows, so rows bound later come
+        /// unsorted and the sort glyph stays unset, where .NET sorts the data source. Under Mono
+        /// the data source is sorted here.
+        /// </summary>
+        public override void Sort(DataGridViewColumn oColumn, ListSortDirection eDirection) {
+            base.Sort(oColumn, eDirection);
+
+            IBindingList oList = DataSource as IBindingList;
+            if (!_IsMono || Rows.Count > 0 || oList == null) { return; }
+
+            oList.ApplySort(((ITypedList)oList).GetItemProperties(null)[oColumn.DataPropertyName], eDirection);
+            oColumn.HeaderCell.SortGlyphDirection = eDirection.Equals(ListSortDirection.Ascending) ? SortOrder.Ascending : SortOrder.Descending;
+        }
+
         private void _OnListChanged(object oSource, ListChangedEventArgs e) {
-            ListChangedType eType = e.ListChangedType;
-            if (!eType.Equals(ListChangedType.ItemAdded) && !eType.Equals(ListChangedType.ItemDeleted) && !eType.Equals(ListChangedType.Reset)) { return; }
+            // Mono rebuilds its rows on every change but a value's.
+            if (e.ListChangedType.Equals(ListChangedType.ItemChanged)) { return; }
 
             if (CurrentCell == null && Rows.Count > 0) { CurrentCell = this[0, 0]; }
             OnDataBindingComplete(new DataGridViewBindingCompleteEventArgs(e.ListChangedType));
@@ -196,8 +212,11 @@ namespace GALTAVO.WinApps.StockStalker {
                 if (sSymbol.Equals(_Controller._SelectedSymbol)) {
                     _Controller._SelectedRow = oRow.Index;
 
-                    CurrentCell = this[0, oRow.Index];
-                    oRow.Selected = true;
+                    // Mono repaints the grid whenever the current cell or the selection is set,
+                    // even to what it already is, where .NET does nothing; painting would never
+                    // end, so both are set only when they change.
+                    if (CurrentCell == null || CurrentCell.RowIndex != oRow.Index) { CurrentCell = this[0, oRow.Index]; }
+                    if (!oRow.Selected) { oRow.Selected = true; }
                     _Controller._SetInfo();
                 }
 
