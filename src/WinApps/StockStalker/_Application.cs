@@ -2462,6 +2462,12 @@ namespace GALTAVO.WinApps.StockStalker
 			this._MainMenu.ResumeLayout( false );
 			this._MainMenu.PerformLayout();
 			( ( ISupportInitialize ) _Grid ).EndInit();
+			// Mono draws the border of every split container nested in another inside it, so the
+			// panels shrink at each level and cut off their bottom labels, where .NET does not.
+			if( Type.GetType( "Mono.Runtime" ) != null )
+			{
+				_InfoSpltContainer.BorderStyle = _TargetSplitContainer.BorderStyle = _GainSplitContainer.BorderStyle = BorderStyle.None;
+			}
 			ResumeLayout( false );
 
 			//-----------------------------------------------------------------------------
