@@ -129,6 +129,7 @@ namespace GALTAVO.Tests {
 				Click(oApp, "_CopyEditMenuItem");
 				string sRow = Clipboard.GetText();
 				Assert.Contains("Symbol\tCompany", sRow);
+				Assert.DoesNotContain("\tShares\t", sRow);
 				Assert.Single(new[] { "IBM", "MSFT" }, s => sRow.Contains("\t" + s + "\t"));
 				Click(oApp, "_CopyAllEditMenuItem");
 				Assert.Contains("\tIBM\tInternational Business Machines", Clipboard.GetText());

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net.Sockets;
@@ -132,6 +135,21 @@ namespace GALTAVO.WinApps.StockStalker {
 
         protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e) {
             if (e.Button.Equals(MouseButtons.Left) || !_IsMono) { base.OnColumnHeaderMouseClick(e); }
+        }
+
+        /// <summary>
+        /// Mono's DataGridView copies the hidden columns too, where .NET copies the shown ones
+        /// only. Under Mono the text is made here: the shown headers, then each selected row.
+        /// </summary>
+        public override DataObject GetClipboardContent() {
+            if (!_IsMono) { return base.GetClipboardContent(); }
+
+            List<DataGridViewColumn> oColumns = Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+            StringBuilder oText = new StringBuilder("\t" + string.Join("\t", oColumns.Select(c => c.HeaderText)));
+            foreach (DataGridViewRow oRow in Rows.Cast<DataGridViewRow>().Where(r => r.Selected)) {
+                oText.Append("\r\n\t" + string.Join("\t", oColumns.Select(c => oRow.Cells[c.Index].FormattedValue)));
+            }
+            return new DataObject(DataFormats.UnicodeText, oText.ToString());
         }
 
         protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e) {
