@@ -147,9 +147,8 @@ namespace GALTAVO.Tests {
 		}
 
 		/// <summary>
-		/// Runs a button's click handler. Under Mono a shown window repaints without end (the grid
-		/// sets row styles while it paints), so the tests keep it hidden, where buttons can't be
-		/// clicked.
+		/// Runs a button's click handler, as its click does. The tests keep the window in the tray,
+		/// where a button can't be pressed.
 		/// </summary>
 		internal static void Press(_Application oApp, string sHandler) { Call(oApp, sHandler, null, EventArgs.Empty); }
 
