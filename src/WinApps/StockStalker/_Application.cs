@@ -1417,7 +1417,7 @@ namespace GALTAVO.WinApps.StockStalker
 			ToolStripDropDown _DropDown = ( ToolStripDropDown ) oSource;
 			ToolStripDropDownItem _Owner = _DropDown.OwnerItem as ToolStripDropDownItem;
 			Point _Location = _DropDown.Location;
-			if( oArguments.Cancel && Type.GetType( "Mono.Runtime" ) != null )
+			if( oArguments.Cancel && _DataGridView._IsMono )
 			{
 				BeginInvoke( ( MethodInvoker ) delegate { if( _Owner != null ) { _Owner.ShowDropDown(); } else { _DropDown.Show( _Location ); } } );
 			}
@@ -2474,7 +2474,7 @@ namespace GALTAVO.WinApps.StockStalker
 			( ( ISupportInitialize ) _Grid ).EndInit();
 			// Mono draws the border of every split container nested in another inside it, so the
 			// panels shrink at each level and cut off their bottom labels, where .NET does not.
-			if( Type.GetType( "Mono.Runtime" ) != null )
+			if( _DataGridView._IsMono )
 			{
 				_InfoSpltContainer.BorderStyle = _TargetSplitContainer.BorderStyle = _GainSplitContainer.BorderStyle = BorderStyle.None;
 			}

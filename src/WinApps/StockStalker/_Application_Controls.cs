@@ -20,7 +20,7 @@ namespace GALTAVO.WinApps.StockStalker {
         /// </summary>
         private _Application _Controller;
         private bool _AllowPaint;
-        private static readonly bool _IsMono = Type.GetType("Mono.Runtime") != null;
+        internal static readonly bool _IsMono = Type.GetType("Mono.Runtime") != null;
 
         private Color _RowOver;
         private Color _RowUnder;
@@ -126,8 +126,9 @@ namespace GALTAVO.WinApps.StockStalker {
         protected override void OnMouseUp(MouseEventArgs e) {
             base.OnMouseUp(e);
 
-            HitTestInfo oHit = HitTest(e.X, e.Y);
             if (!e.Button.Equals(MouseButtons.Right) || !_IsMono) { return; }
+
+            HitTestInfo oHit = HitTest(e.X, e.Y);
 
             ContextMenuStrip oPopup = oHit.RowIndex >= 0 ? Rows[oHit.RowIndex].ContextMenuStrip : oHit.ColumnIndex >= 0 ? Columns[oHit.ColumnIndex].HeaderCell.ContextMenuStrip : null;
             if (oPopup != null) { oPopup.Show(this, e.Location); }
