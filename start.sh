@@ -1,7 +1,8 @@
 #!/bin/sh
 # Builds and starts Stock Stalker under Mono with the stand-ins of this machine (see README.md):
-# a display, a tray, the Tahoma font, the registry's Run key, the server names pointed at the
-# stub server, the browser stand-in, and a process name that the one-instance check can see.
+# a display with a window manager, a tray, the Tahoma font, the registry's Run key, the server
+# names pointed at the stub server, the browser stand-in, and a process name that the
+# one-instance check can see.
 # Usage: ./start.sh [version that the stub's Current_Version/ answers, default 1.0.0.0]
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
@@ -12,9 +13,9 @@ dotnet build -v q --nologo "$here/stubs/StubServer.csproj" >/dev/null
 
 if [ -z "$DISPLAY" ]; then
 	export DISPLAY=:77
-	pgrep -f "Xvfb $DISPLAY" >/dev/null || { Xvfb $DISPLAY -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 2; }
+	pgrep -f "Xvfb $DISPLAY" >/dev/null || { Xvfb $DISPLAY -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 2; openbox >/dev/null 2>&1 & sleep 1; }
 fi
-pgrep -x trayer >/dev/null || { trayer --edge top --align right --widthtype request --height 24 --transparent false >/dev/null 2>&1 & sleep 1; }
+pgrep -f "trayer --display $DISPLAY " >/dev/null || { trayer --display $DISPLAY --edge top --align right --widthtype request --height 24 --transparent false >/dev/null 2>&1 & sleep 1; }
 
 mkdir -p "$HOME/.fonts" "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run"
 [ -e "$HOME/.fonts/tahoma.ttf" ] || { ln -sf /usr/share/wine/fonts/tahoma*.ttf "$HOME/.fonts/" && fc-cache -f >/dev/null; }

@@ -291,6 +291,12 @@ namespace GALTAVO.Tests {
 				MouseEventArgs oLeft = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 				Call(oApp, "_OnShow", null, oLeft);
 				Assert.True(oApp.Visible);
+				// Minimized as by the frame's button (the window manager's part), it goes to the tray,
+				// and the next click shows it again.
+				oApp.WindowState = FormWindowState.Minimized;
+				Assert.True(PumpUntil(() => !oApp.Visible, 5));
+				Call(oApp, "_OnShow", null, oLeft);
+				Assert.True(oApp.Visible);
 				Call(oApp, "_OnShow", null, oLeft);
 				Assert.False(oApp.Visible);
 				Assert.Equal("Exit Stock Stalker", Get<ContextMenuStrip>(oApp, "_TrayPopup").Items[0].Text);

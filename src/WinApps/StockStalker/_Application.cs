@@ -3293,7 +3293,11 @@ namespace GALTAVO.WinApps.StockStalker
 		}
 		private void _SetVisible( bool bVisible )
 		{
+			// Under Mono, showing a form that it still holds Minimized raises Resize as Minimized,
+			// and _OnResize would hide it again inside this call; .NET raises no Resize here.
+			Resize -= _OnResize;
 			Visible = bVisible;
+			Resize += _OnResize;
 			if( bVisible )
 			{
 				//-----------------------------------------------------------------------------
