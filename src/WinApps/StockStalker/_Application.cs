@@ -1414,11 +1414,11 @@ namespace GALTAVO.WinApps.StockStalker
 
 			// Mono closes the dropdown after an item click all the same, where .NET keeps it open,
 			// so under Mono it is opened again once it has closed.
-			ToolStripDropDown _DropDown = ( ToolStripDropDown ) oSource;
-			ToolStripDropDownItem _Owner = _DropDown.OwnerItem as ToolStripDropDownItem;
-			Point _Location = _DropDown.Location;
 			if( oArguments.Cancel && _DataGridView._IsMono )
 			{
+				ToolStripDropDown _DropDown = ( ToolStripDropDown ) oSource;
+				ToolStripDropDownItem _Owner = _DropDown.OwnerItem as ToolStripDropDownItem;
+				Point _Location = _DropDown.Location;
 				BeginInvoke( ( MethodInvoker ) delegate { if( _Owner != null ) { _Owner.ShowDropDown(); } else { _DropDown.Show( _Location ); } } );
 			}
 		}
