@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Reflection.Emit;
+using Label = System.Windows.Forms.Label;
 using System.Windows.Forms;
 using GALTAVO.Framework.WinApps;
 using GALTAVO.WinApps.StockStalker;
@@ -117,11 +119,19 @@ namespace GALTAVO.Tests {
 		}
 
 		[Fact]
-		public void CopyrightYearIsRead() {
+		public void AssemblyInfoIsRead() {
 			AssemblyInfo oInfo = new AssemblyInfo(typeof(_Application).Assembly);
 			Assert.Equal("Stock Stalker", oInfo.ProductName);
 			Assert.Equal("2026", oInfo.CopyrightYear);
 			Assert.Equal("GALTAVO", oInfo.CompanyName);
+			// An assembly without a file version has no version to show.
+			AssemblyBuilder oBuilder = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("NoVersion"), AssemblyBuilderAccess.Run);
+			foreach (Type oType in new[] { typeof(AssemblyTitleAttribute), typeof(AssemblyCompanyAttribute), typeof(AssemblyCopyrightAttribute) }) {
+				oBuilder.SetCustomAttribute(new CustomAttributeBuilder(oType.GetConstructor(new[] { typeof(string) }), new object[] { "X" }));
+			}
+			oInfo = new AssemblyInfo(oBuilder);
+			Assert.False(oInfo.HasVersion);
+			Assert.Equal("", oInfo.VersionStringFull);
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace GALTAVO.Framework.WinApps {
 			// Populate public members
 			CompanyName = ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyCompanyAttribute))).Company ?? "";
 			ProductName = ((AssemblyTitleAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyTitleAttribute))).Title ?? "";
-			VersionString = ((AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyFileVersionAttribute))).Version ?? "";
+			VersionString = ((AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyFileVersionAttribute)))?.Version ?? "";
 
 			VersionNumber = new Version(VersionString);
 
@@ -48,7 +48,7 @@ namespace GALTAVO.Framework.WinApps {
 			CopyrightYear = "";
 			CopyrightStringShort = "";
 			CopyrightStringLong = "";
-			CopyrightYear = "";
+			CopyrightStringFull = "";
 
 			string sCopyright = ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(oAssembly, typeof(AssemblyCopyrightAttribute), false)).Copyright;
 			char chCopyrightSymbol = '©';

@@ -190,23 +190,28 @@ namespace GALTAVO.Framework.WinApps {
 		/// throwing.
 		/// </summary>
 		private string GetResponse(string sUrl, int iTimeout) {
+			WebResponse oResponse = null;
+
 			try {
 				Uri oRequestUrl = new Uri(sUrl);
 				WebRequest oRequest = WebRequest.Create(oRequestUrl);
 				oRequest.Timeout = iTimeout * 1000;
 				
-				WebResponse oResponse = oRequest.GetResponse();
+				oResponse = oRequest.GetResponse();
 
 				System.IO.StreamReader oStreamReader = new System.IO.StreamReader(oResponse.GetResponseStream());
 				string sResponse = oStreamReader.ReadToEnd().Trim();
 
 				oStreamReader.Close();
-				oResponse.Close();
 
 				return sResponse;
 			}
 			catch {
 				return "";
+			}
+			finally {
+				// Closing the response also closes its stream, when the read fails as well.
+				if (oResponse != null) { oResponse.Close(); }
 			}
 		}
 

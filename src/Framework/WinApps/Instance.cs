@@ -20,7 +20,7 @@ namespace GALTAVO.Framework.WinApps {
 
 	public class Instance {
 		[DllImport("kernel32.dll")]
-		private static extern int SetProcessWorkingSetSize(IntPtr pProcess, int iMinSize, int iMaxSize);
+		private static extern int SetProcessWorkingSetSize(IntPtr pProcess, IntPtr iMinSize, IntPtr iMaxSize);
 
 
 		////////////////////////////////////////
@@ -49,7 +49,7 @@ namespace GALTAVO.Framework.WinApps {
 
 				// Passing -1 for both sizes asks Windows to trim the working set. Collecting first
 				// makes freed pages available to trim.
-				if (Environment.OSVersion.Platform.Equals(PlatformID.Win32NT)) { SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, -1, -1); }
+				if (Environment.OSVersion.Platform.Equals(PlatformID.Win32NT)) { SetProcessWorkingSetSize(Process.GetCurrentProcess().Handle, new IntPtr(-1), new IntPtr(-1)); }
 			}
 			catch { }
 		}
