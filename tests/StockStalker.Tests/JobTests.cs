@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using GALTAVO.WinApps.StockStalker;
 using Xunit;
@@ -31,12 +34,16 @@ namespace GALTAVO.Tests {
 			_Application oApp = Harness.Start();
 			try {
 				Assert.Null(Harness.AddSymbol(oApp, "ibm"));
+				// Pressed twice before the lookup answers, the symbol is looked up and added once.
+				Get<TextBox>(oApp, "_AddSymbolBox").Text = "MSFT";
+				Press(oApp, "_OnLookup");
 				Assert.Null(Harness.AddSymbol(oApp, "MSFT"));
 				Assert.True(PumpUntil(() => Grid(oApp).Rows.Count == 2));
 				Assert.Equal("The inputted stock symbol is not valid.", Harness.AddSymbol(oApp, "ZZZZ"));
 				Assert.Null(Harness.AddSymbol(oApp, ""));
 				Assert.Null(Harness.AddSymbol(oApp, "IBM"));
 				Assert.Equal(2, Grid(oApp).Rows.Count);
+				Assert.Equal(new[] { "IBM", "MSFT" }, Get<StringCollection>(oApp, "_Symbols").Cast<string>());
 				Assert.Equal("IBM", Get<string>(oApp, "_SelectedSymbol"));
 			}
 			finally { Stop(oApp); }
@@ -62,6 +69,15 @@ namespace GALTAVO.Tests {
 				Assert.True(PumpUntil(() => Cell(oApp, "MSFT", "l90").Trim('0', '.') != "" && Cell(oApp, "IBM", "l90").Trim('0', '.') != "" && Get<Label>(oApp, "_NasdaqAverage").Text != ""));
 				string sFirst = Cell(oApp, "IBM", "l90") + Get<Label>(oApp, "_DowAverage").Text;
 				Assert.True(PumpUntil(() => Cell(oApp, "IBM", "l90") + Get<Label>(oApp, "_DowAverage").Text != sFirst, 30));
+				// A failed connect is retried on a new thread, so the failing one returns.
+				Set(oApp, "_RetryDelay", 1);
+				Set(oApp, "_RealTimeUrl", "http://127.0.0.1:1");
+				Thread oRetry = new Thread(() => Call(oApp, "_RetrySocketConnection", Get(oApp, "_Connector")));
+				oRetry.Start();
+				bool bReturned = oRetry.Join(3000);
+				Set(oApp, "_RealTimeUrl", Url(Stub));
+				Set(oApp, "_RetryDelay", 5);
+				Assert.True(bReturned);
 			}
 			finally { Stop(oApp); }
 		}
@@ -242,20 +258,24 @@ namespace GALTAVO.Tests {
 
 		[Fact]
 		public void Persistence() {
+			// A decimal comma in the user's culture must not split the saved lists.
+			CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
 			_Application oApp = Harness.Start("Symbols=IBM,MSFT");
 			try {
 				Assert.True(PumpUntil(() => Grid(oApp).Rows.Count == 2));
-				Get<TextBox>(oApp, "_TargetPriceBox").Text = "125";
+				Get<TextBox>(oApp, "_TargetPriceBox").Text = "12,5";
 				Press(oApp, "_OnSetTarget");
 				Grid(oApp).Columns["x"].Visible = false;
 				Click(oApp, "_FileExitMenuItem");
 				Assert.Equal("IBM,MSFT", Settings["Symbols"]);
 				_Application oNext = Launch();
-				Assert.Equal(125, Get<Dictionary<string, double>>(oNext, "_Targets")["IBM"]);
+				Assert.Equal(12.5, Get<Dictionary<string, double>>(oNext, "_Targets")["IBM"]);
+				Assert.Equal(0, Get<Dictionary<string, double>>(oNext, "_Targets")["MSFT"]);
 				Assert.False(Grid(oNext).Columns["x"].Visible);
 				Stop(oNext);
 			}
-			finally { Stop(oApp); }
+			finally { Stop(oApp); Thread.CurrentThread.CurrentCulture = oCulture; }
 		}
 
 		[Fact]

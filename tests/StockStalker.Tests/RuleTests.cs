@@ -22,10 +22,10 @@ namespace GALTAVO.Tests {
 				string[] oFields = new string[oMap.Count];
 				for (int i = 0; i < oFields.Length; i++) { oFields[i] = "N/A"; }
 				oFields[oMap.IndexOf("s")] = "\"BRK-B\"";
-				oFields[oMap.IndexOf("n")] = "\"Berkshire Hathaway, Renamed\"";
+				oFields[oMap.IndexOf("n")] = "\"Berkshire Hathaway, Renamed, Class B\"";
 				oFields[oMap.IndexOf("p")] = "321.50";
 				Call(oApp, "_ParseQuoteData", new object[] { new[] { string.Join(",", oFields) } });
-				Assert.Equal("Berkshire Hathaway, Renamed", Cell(oApp, "BRK-B", "n"));
+				Assert.Equal("Berkshire Hathaway, Renamed, Class B", Cell(oApp, "BRK-B", "n"));
 				Assert.Equal("321.5", Cell(oApp, "BRK-B", "p"));
 				Assert.Equal("0", Cell(oApp, "BRK-B", "o"));
 			}

@@ -176,9 +176,10 @@ namespace GALTAVO.WinApps.StockStalker
 			oConnector.Close();
 			// Blocks the thread it runs on for the retry delay in seconds, so five seconds with
 			// _RetryDelay at 5. It reaches here from the background connect thread or the receive
-			// path.
+			// path. The connect runs again on a new thread, so this one unwinds rather than
+			// recursing at each failed retry.
 			Thread.Sleep( _RetryDelay * 1000 );
-			_GetSocketConnection();
+			_GetSocket();
 		}
 		private void _RetrySocket()
 		{
@@ -690,7 +691,10 @@ namespace GALTAVO.WinApps.StockStalker
 			// Remove from eveerywhere we cached the data :
 
 			_Info.Rows.Find( _Symbol ).Delete();
-			_Symbols.Remove( _Symbol );
+			lock( _Symbols )
+			{
+				_Symbols.Remove( _Symbol );
+			}
 			_Targets.Remove( _Symbol );
 			_Purchases.Remove( _Symbol );
 			_Shares.Remove( _Symbol );
@@ -1149,6 +1153,8 @@ namespace GALTAVO.WinApps.StockStalker
 					{
 						oWords[ i ] += "," + oWords[ i + 1 ];
 						oWords.RemoveAt( i + 1 );
+						// The joined piece is checked again, as the field may hold more commas.
+						i --;
 					}
 				}
 
@@ -2593,16 +2599,16 @@ namespace GALTAVO.WinApps.StockStalker
 					{
 						try
 						{
-							// Values are parsed in the current culture, the same culture
-							// StringBuilder.Append used when _SetSymbolData wrote them.
-							xTarget = double.Parse( oTargets[i] );
+							// Prices are parsed in the invariant culture that _SetSymbolData wrote
+							// them in, as a decimal comma would split the list.
+							xTarget = double.Parse( oTargets[i], CultureInfo.InvariantCulture );
 						}
 						catch
 						{
 						}
 						try
 						{
-							xPurchase = double.Parse( oPurchases[i] );
+							xPurchase = double.Parse( oPurchases[i], CultureInfo.InvariantCulture );
 						}
 						catch
 						{
@@ -2880,8 +2886,8 @@ namespace GALTAVO.WinApps.StockStalker
 					oShares.Append(",");
 				}
 				oSymbols.Append(sSymbol);
-				oTargets.Append(_Targets[sSymbol]);
-				oPurchases.Append(_Purchases[sSymbol]);
+				oTargets.Append(_Targets[sSymbol].ToString(CultureInfo.InvariantCulture));
+				oPurchases.Append(_Purchases[sSymbol].ToString(CultureInfo.InvariantCulture));
 				oShares.Append(_Shares[sSymbol]);
 			}
 			Settings.Default.Symbols = oSymbols.ToString();
@@ -3022,20 +3028,28 @@ namespace GALTAVO.WinApps.StockStalker
 		}
 		private string _GetResponse( string sUrl, int iTimeout )
 		{
+			WebResponse _WebResponse = null;
 			try
 			{
 				Uri _Uri = new Uri( sUrl );
 				WebRequest _WebRequest = WebRequest.Create( _Uri );
 				_WebRequest.Timeout = iTimeout * 1000;
-				WebResponse _WebResponse = _WebRequest.GetResponse();
+				_WebResponse = _WebRequest.GetResponse();
 				StreamReader _WebStream = new StreamReader( _WebResponse.GetResponseStream() );
 				string sResponse = _WebStream.ReadToEnd().Trim();
 				_WebStream.Close();
-				_WebResponse.Close();
 				return sResponse;
 			}
 			catch
 			{
+			}
+			finally
+			{
+				// Closing the response also closes its stream, when the read fails as well.
+				if( _WebResponse != null )
+				{
+					_WebResponse.Close();
+				}
 			}
 			// Any network or read failure gives an empty string rather than an exception.
 			return "";
@@ -3049,13 +3063,16 @@ namespace GALTAVO.WinApps.StockStalker
 		private string _GetSymbolQuery( string sSeparator )
 		{
 			StringBuilder _Query = new StringBuilder();
-			foreach( string sSymbol in _Symbols )
+			lock( _Symbols )
 			{
-				if( _Query.Length > 0 )
+				foreach( string sSymbol in _Symbols )
 				{
-					_Query.Append( sSeparator );
+					if( _Query.Length > 0 )
+					{
+						_Query.Append( sSeparator );
+					}
+					_Query.Append( sSymbol );
 				}
-				_Query.Append( sSymbol );
 			}
 			return _Query.ToString();
 		}
@@ -3086,6 +3103,7 @@ namespace GALTAVO.WinApps.StockStalker
 
 			// The check runs on a thread-pool thread with the short _LookupTimeout. The callback
 			// returns through _LookupSymbolHandler on the UI thread.
+			_LookingUp = true;
 			_LookupAsync.BeginInvoke( sSymbol, _LookupCallback, _LookupAsync );
 		}
 		private void _LookupSymbolCallback( IAsyncResult oResult )
@@ -3109,6 +3127,7 @@ namespace GALTAVO.WinApps.StockStalker
 				}
 				return;
 			}
+			_LookingUp = false;
 
 			//-----------------------------------------------------------------------------
 			// If the data is invalid, warn the user that its invalid :
@@ -3128,7 +3147,11 @@ namespace GALTAVO.WinApps.StockStalker
 
 			_AddSymbolBox.Clear();
 			// All four caches get an entry at once, which the later dictionary lookups rely on.
-			_Symbols.Add( sSymbol );
+			// Locked, as the connect thread and the quote fetch read the list on their own threads.
+			lock( _Symbols )
+			{
+				_Symbols.Add( sSymbol );
+			}
 			_Targets.Add( sSymbol, 0 );
 			_Purchases.Add( sSymbol, 0 );
 			_Shares.Add( sSymbol, 0 );

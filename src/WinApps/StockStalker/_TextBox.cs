@@ -81,6 +81,9 @@ namespace GALTAVO.WinApps.StockStalker {
         }
 
         internal void UpdateTextBox() {
+            // Each box is given its own font, so the one replaced below is freed once it is off.
+            System.Drawing.Font oOldFont = Font;
+
             if (Text.Equals(Tag.ToString())) {
                 Font = new System.Drawing.Font(Font, System.Drawing.FontStyle.Italic);
                 ForeColor = System.Drawing.Color.Silver;
@@ -98,6 +101,7 @@ namespace GALTAVO.WinApps.StockStalker {
                 CharacterCasing = CharacterCasing.Upper;
             }
 
+            oOldFont.Dispose();
             _Processing = false;
         }
     }
