@@ -130,7 +130,7 @@ namespace GALTAVO.Tests {
 				Assert.True(PumpUntil(() => Grid(oApp).Rows.Count == 3));
 				Click(oApp, "_RemoveEditMenuItem");
 				Assert.True(PumpUntil(() => Grid(oApp).Rows.Count == 2));
-				Assert.Equal(2, Get<System.Collections.Specialized.StringCollection>(oApp, "_Symbols").Count);
+				Assert.Equal(2, Get<StringCollection>(oApp, "_Symbols").Count);
 				Get<ContextMenuStrip>(oApp, "_CornerPopup").Items[1].PerformClick();
 				Assert.True(PumpUntil(() => Grid(oApp).Rows.Count == 0));
 			}
