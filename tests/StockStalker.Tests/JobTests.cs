@@ -286,7 +286,7 @@ namespace GALTAVO.Tests {
 				Click(oApp, "_HelpHomepageMenuItem");
 				Click(oApp, "_HelpSupportMenuItem");
 				Assert.Contains(Url(Stub) + "/Products/Stock_Stalker/Help/", ReadBrowserLog("Help/"));
-				Assert.Contains(Url(Stub) + "/Products/Stock_Stalker/\n", File.ReadAllText(BrowserLog));
+				Assert.Contains(Url(Stub) + "/Products/Stock_Stalker/\n", ReadBrowserLog("Stock_Stalker/\n"));
 				string sAbout = Answer(() => Click(oApp, "_HelpAboutMenuItem"));
 				Assert.Contains("Stock Stalker", sAbout);
 				Assert.Contains("1.0.0.0", sAbout);
