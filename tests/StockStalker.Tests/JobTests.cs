@@ -305,12 +305,14 @@ namespace GALTAVO.Tests {
 
 		[Fact]
 		public void TrayIcon() {
-			_Application oApp = Harness.Start("MinimizeToTray=1");
+			_Application oApp = Harness.Start("MinimizeToTray=1", "WindowLocation=100,100");
 			try {
 				Assert.False(oApp.Visible);
 				MouseEventArgs oLeft = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
 				Call(oApp, "_OnShow", null, oLeft);
 				Assert.True(oApp.Visible);
+				// The first show puts the window at its saved position.
+				Assert.Equal(new System.Drawing.Point(100, 100), oApp.Location);
 				// Minimized as by the frame's button (the window manager's part), it goes to the tray,
 				// and the next click shows it again.
 				oApp.WindowState = FormWindowState.Minimized;
@@ -333,6 +335,14 @@ namespace GALTAVO.Tests {
 				Assert.True(oApp.IsDisposed);
 				Assert.Equal("IBM", Settings["Symbols"]);
 				Assert.Equal("1.0.0.0", Settings["Version"]);
+				// The close box closes the form, which WinForms disposes once more after Exit; the
+				// layout saved by Exit must stay.
+				_Application oNext = Launch();
+				Grid(oNext).Columns["x"].Visible = false;
+				string sColumns = (string)Call(oNext, "_GetColumnSetting");
+				oNext.Close();
+				Assert.True(oNext.IsDisposed);
+				Assert.Equal(sColumns, Settings["Columns"]);
 			}
 			finally { Stop(oApp); }
 		}

@@ -45,8 +45,9 @@ namespace GALTAVO.Framework.WinApps {
 
 		protected sealed override void Dispose(bool bDisposing) {
 			// PreDispose runs before the container is disposed, so subclasses can still use their
-			// components there.
-			if (bDisposing) {
+			// components there, and only once: a form closed by its close box calls Exit, and
+			// WinForms then disposes the closed form again.
+			if (bDisposing && !IsDisposed) {
 				PreDispose();
 				if (_Container != null) { _Container.Dispose(); }
 			}

@@ -3317,9 +3317,13 @@ namespace GALTAVO.WinApps.StockStalker
 		private void _SetVisible( bool bVisible )
 		{
 			// Under Mono, showing a form that it still holds Minimized raises Resize as Minimized,
-			// and _OnResize would hide it again inside this call; .NET raises no Resize here.
+			// and _OnResize would hide it again inside this call; showing a form not yet mapped
+			// raises Move at Mono's off-screen place, which _OnMove would keep as the saved
+			// position. .NET raises neither here.
 			Resize -= _OnResize;
+			Move -= _OnMove;
 			Visible = bVisible;
+			Move += _OnMove;
 			Resize += _OnResize;
 			if( bVisible )
 			{
